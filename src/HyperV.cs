@@ -182,6 +182,7 @@ namespace HyperVFileMgr
 		{
 			About a = new About();
 			a.ShowDialog(this);
+			a.Dispose();
 		}
 
 		private void uiSelectHyperVDirectory_Click(object sender, System.EventArgs e)

@@ -105,6 +105,13 @@ namespace HyperVFileMgr.Tests
 				Assert.Equal(new[] { "SCSI 0", "1", missing, "FileNotFound" }, drives[1]);
 				Assert.Equal(2, drives.Length);
 				Assert.True(((Button)Field(window, "uiMoveVirtualMachine")).Enabled);
+
+				About about = null;
+				EventHandler close = (s, e) => { if (about == null && (about = Application.OpenForms.OfType<About>().FirstOrDefault()) != null) about.Close(); };
+				Application.Idle += close;
+				((ToolStripMenuItem)Field(window, "aboutToolStripMenuItem")).PerformClick();
+				Application.Idle -= close;
+				Assert.True(about.IsDisposed);
 			}
 		}
 
